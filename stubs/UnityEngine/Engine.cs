@@ -22,6 +22,7 @@ namespace UnityEngine
         internal static int activeScene, requestedScene;
         internal static float vertical, horizontal;
         internal static bool mouse, lastMouse;
+        static Action click;
         static List<MonoBehaviour> unawake;
         static HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
         static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
@@ -33,14 +34,14 @@ namespace UnityEngine
             doomed.Clear();
             touching.Clear();
             SceneManager.Reset();
-            (steps, QuitRequested, vertical, horizontal, mouse, lastMouse) = (0, false, 0, 0, false, false);
+            (steps, QuitRequested, vertical, horizontal, mouse, lastMouse, click) = (0, false, 0, 0, false, false, null);
             Load(0);
         }
 
-        /// <summary>The input the next step reads.</summary>
-        public static void SetInput(float vertical, float horizontal, bool mouse)
+        /// <summary>The input the next step reads; a UI click runs in its Update, as Unity's event system does.</summary>
+        public static void SetInput(float vertical, float horizontal, bool mouse, Action click = null)
         {
-            (Engine.vertical, Engine.horizontal, lastMouse, Engine.mouse) = (vertical, horizontal, Engine.mouse, mouse);
+            (Engine.vertical, Engine.horizontal, lastMouse, Engine.mouse, Engine.click) = (vertical, horizontal, Engine.mouse, mouse, click);
         }
 
         /// <summary>One frame, which is also one physics step.</summary>
@@ -51,6 +52,8 @@ namespace UnityEngine
             Update("FixedUpdate");
             Physics();
             Update("Update");
+            click?.Invoke();
+            click = null;
             foreach (var death in doomed.Where(d => d.due <= Time.fixedTime).ToList())
             {
                 doomed.Remove(death);
