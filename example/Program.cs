@@ -4,6 +4,7 @@
 //               A D (turn left, right) and M (left mouse button)
 //   click NAME  press the button NAME, where one of that name is shown
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using UnityEngine;
@@ -88,10 +89,10 @@ public static class Host
         return fields;
     }
 
-    static System.Collections.Generic.IEnumerable<GameObject> Shown(GameObject parent) =>
+    static IEnumerable<GameObject> Shown(GameObject parent) =>
         Engine.Objects.Where(o => o.transform.parent == parent.transform && o.activeSelf);
 
-    static string List(System.Collections.Generic.IEnumerable<string> names) => names.Any() ? string.Join(",", names) : "-";
+    static string List(IEnumerable<string> names) => names.Any() ? string.Join(",", names) : "-";
     static string Tenths(float value) => (MathF.Round(value, 1) + 0f).ToString("0.0", CultureInfo.InvariantCulture);
     static string Invariant(FormattableString text) => text.ToString(CultureInfo.InvariantCulture);
 }

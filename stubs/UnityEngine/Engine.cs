@@ -47,7 +47,7 @@ namespace UnityEngine
         /// <summary>One frame, which is also one physics step.</summary>
         public static void Step()
         {
-            foreach (var script in Scripts())
+            foreach (var script in Active<MonoBehaviour>())
                 if (!script.started && Runs(script)) { script.started = true; Send(script, "Start"); }
             Update("FixedUpdate");
             Physics();
@@ -63,14 +63,13 @@ namespace UnityEngine
             steps++;
         }
 
-        static List<MonoBehaviour> Scripts() => Active<MonoBehaviour>();
         static List<T> Active<T>() => objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<T>()).ToList();
         static bool Runs(MonoBehaviour script) => script.enabled && !script.destroyed && script.gameObject.activeInHierarchy;
         internal static List<GameObject> ChildrenOf(Transform parent) => objects.FindAll(o => o.transform.parent == parent);
 
         static void Update(string message)
         {
-            foreach (var script in Scripts())
+            foreach (var script in Active<MonoBehaviour>())
                 if (script.started && Runs(script)) Send(script, message);
         }
 
