@@ -41,9 +41,9 @@ public static class Host
         var words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
         if (words.Length == 2 && words[0] == "click")
         {
-            var button = Engine.Objects.FirstOrDefault(o => o.name == words[1] && o.activeInHierarchy && o.GetComponent<Button>() != null);
+            var button = Engine.Objects.Where(o => o.name == words[1] && o.activeInHierarchy).Select(o => o.GetComponent<Button>()).FirstOrDefault(b => b != null);
             if (button == null) return "no button " + words[1] + " is shown here";
-            Hold("-", button.GetComponent<Button>().onClick);
+            Hold("-", button.onClick);
             return "";
         }
         var steps = 1;
@@ -84,7 +84,7 @@ public static class Host
         }
         if (player != null)
             fields += $" axes={Engine.Objects.Count(o => o.transform.parent == null && o.CompareTag("Arma"))} enemies={Engine.Objects.Count(o => o.GetComponent<Enemy>() != null)}";
-        var background = Engine.Objects.FirstOrDefault(o => o.GetComponent<SpriteRenderer>() != null)?.GetComponent<SpriteRenderer>();
+        var background = Engine.Objects.Select(o => o.GetComponent<SpriteRenderer>()).FirstOrDefault(r => r != null);
         if (background != null) fields += Invariant($" background={background.color.r:0.00},{background.color.g:0.00},{background.color.b:0.00}");
         return fields;
     }

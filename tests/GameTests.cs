@@ -13,7 +13,9 @@ using Xunit;
 
 public class GameTests
 {
-    static readonly string[] Freed = { "click Play", "click TutorialNext", "click TutorialNext", "click TutorialNext" };
+    /// <summary>Plays level 1 past its tutorial, then the lines.</summary>
+    static string Freed(params string[] lines) =>
+        Game(new[] { "click Play", "click TutorialNext", "click TutorialNext", "click TutorialNext" }.Concat(lines).ToArray());
 
     static string Do(params string[] lines)
     {
@@ -80,14 +82,14 @@ public class GameTests
     [Fact]
     public void W_and_S_move_along_the_facing_that_A_and_D_turn()
     {
-        Assert.Contains("player=1.0,0.0,0.0 facing=90", Game(Freed.Append("D 25").Append("W 5").ToArray()));
+        Assert.Contains("player=1.0,0.0,0.0 facing=90", Freed("D 25", "W 5"));
         Assert.Contains("player=1.0,0.0,-1.0 facing=0", Do("A 25", "S 5"));
     }
 
     [Fact]
     public void The_axe_pickup_bobs_spins_and_unlocks_aiming_and_throwing()
     {
-        Game(Freed);
+        Freed();
         var pickup = Find("WeaponPickup").transform;
         var (height, turn) = (pickup.position.y, pickup.forward.x);
         Do("- 10");
@@ -186,7 +188,7 @@ public class GameTests
     [Fact]
     public void The_water_ends_the_run_and_TryAgain_reloads_the_level()
     {
-        Assert.Contains("player=-3.6,0.0,0.0 facing=270 equipment=- shown=DeadPanel", Game(Freed.Append("A 25").Append("W 20").Append("W 5").ToArray()));
+        Assert.Contains("player=-3.6,0.0,0.0 facing=270 equipment=- shown=DeadPanel", Freed("A 25", "W 20", "W 5"));
         Assert.Contains("scene=1 player=0.0,0.0,0.0 facing=0 equipment=- shown=TutorialWindow/Page1", Do("click TryAgain"));
     }
 
@@ -202,7 +204,7 @@ public class GameTests
     [Fact]
     public void Back_in_the_menu_a_second_GameManager_removes_itself_and_the_first_goes_on()
     {
-        Game(Freed.Append("A 25").Append("W 20").ToArray());
+        Freed("A 25", "W 20");
         var first = GameManager.instance;
         Assert.Contains("scene=0", Do("click Menu", "-"));
         Assert.Same(first, GameManager.instance);
@@ -213,7 +215,7 @@ public class GameTests
     [Fact]
     public void A_denied_teleport_lets_the_player_through_once_the_axe_is_picked_up()
     {
-        Assert.Contains("scene=1 player=1.2,0.0,12.0 facing=0 equipment=- shown=CantTeleportPanel ", Game(Freed.Concat(new[] { "D 25", "W 6", "A 25", "W 60" }).ToArray()));
+        Assert.Contains("scene=1 player=1.2,0.0,12.0 facing=0 equipment=- shown=CantTeleportPanel ", Freed("D 25", "W 6", "A 25", "W 60"));
         Assert.Contains("scene=2 player=0.0,0.0,0.0 facing=0 equipment=AsciaPosition ", Do("S 30", "A 25", "W 6", "D 25", "W 23"));
     }
 
