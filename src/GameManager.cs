@@ -34,6 +34,7 @@ public class GameManager : MonoBehaviour
         //Singleton
         if (instance != null && instance != this) {
             Destroy(gameObject);
+            return;
         } else {
             instance = this;
         }
