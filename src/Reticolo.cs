@@ -45,7 +45,7 @@ public class Reticolo : MonoBehaviour
                 // frame's step.
                 if(range > this.sciaSparo.transform.localScale.z) {
                 // Holding longer lengthens the trail at throwForce units per second.
-                this.sciaSparo.transform.localScale += new Vector3(0,0,(float) this.throwForce * Time.deltaTime);
+                this.sciaSparo.transform.localScale += new Vector3(0,0,this.throwForce * Time.deltaTime);
                 }
             }
         }
