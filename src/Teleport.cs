@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.SceneManagement;
 
 public class Teleport : MonoBehaviour
 {
@@ -18,11 +19,11 @@ public class Teleport : MonoBehaviour
             // il teletrasporto all mondo precedente è sempre attivo
             if(this.goBackMode) {
                 // Going back is always allowed, without checking any power-up.
-                UnityEngine.SceneManagement.SceneManager.LoadScene(UnityEngine.SceneManagement.SceneManager.GetActiveScene().buildIndex -1);
+                SceneManager.LoadScene(SceneManager.GetActiveScene().buildIndex -1);
                 return;
             }
             // altrimenti viene controllato se si è raccolto almeno un power up
-            switch(UnityEngine.SceneManagement.SceneManager.GetActiveScene().buildIndex)
+            switch(SceneManager.GetActiveScene().buildIndex)
             {
                 // Each level index requires its own power-up. Other indices never set canTeleport.
                 case 1: 
@@ -59,7 +60,7 @@ public class Teleport : MonoBehaviour
                     return;
                 }
                 // The next scene must exist at buildIndex + 1 in the build settings.
-                UnityEngine.SceneManagement.SceneManager.LoadScene(UnityEngine.SceneManagement.SceneManager.GetActiveScene().buildIndex + 1);
+                SceneManager.LoadScene(SceneManager.GetActiveScene().buildIndex + 1);
                 return;
                 
             }
